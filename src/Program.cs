@@ -14,12 +14,12 @@ namespace SnpDemo2 {
 		static void Main(string[] args)
       {
          Console.Write("\nHost? ");
-         string h = Console.ReadLine();
+         string host = Console.ReadLine();
          Console.Write("Port? ");
-         string p = Console.ReadLine();
+         string portText = Console.ReadLine();
 
          int port = 0;
-         if (!Int32.TryParse(p, out port)) {
+         if (!Int32.TryParse(portText, out port)) {
             Console.WriteLine("Invalid port!");
             return;
          }
@@ -32,8 +32,8 @@ namespace SnpDemo2 {
          }
 
          // An empty answer or "." at the host prompt falls back to the local machine.
-         if ((h == "") || (h == ".")) {
-            h = "127.0.0.1";
+         if ((host == "") || (host == ".")) {
+            host = "127.0.0.1";
          }
 
 			// we are a "well known" application, so we must register notification
@@ -53,7 +53,7 @@ namespace SnpDemo2 {
 			SnpRequest reg = Snp.RegisterRequest(APPID, APPPWD, APPNAME, "", event_types);
 
 			// send this request to the chosen host and port
-			SnpResponse res = reg.SendTo(h, port);
+			SnpResponse res = reg.SendTo(host, port);
 			if (!res.Success) {
             Console.WriteLine("Failed: " + res.StatusCode);
 				return;
@@ -65,7 +65,7 @@ namespace SnpDemo2 {
 			reg = Snp.NotifyRequest(APPID, APPPWD, "foo", "Foo event", "This is the 'foo' event", "!system-info", "", 0);
 
 			// send and receive a response
-			res = reg.SendTo(h, port);
+			res = reg.SendTo(host, port);
 			// Notification failures are reported but not fatal, so every later sample is still
 			// attempted.
 			if (!res.Success) {
@@ -76,7 +76,7 @@ namespace SnpDemo2 {
 			// 'bar' event
 			Console.WriteLine("Notifying using 'bar' event...");
 			reg = Snp.NotifyRequest(APPID, APPPWD, "bar", "Bar event", "This is the 'bar' event", "!system-warning", "", 0);
-			res = reg.SendTo(h, port);
+			res = reg.SendTo(host, port);
 			if (!res.Success) {
             Console.WriteLine("Failed: " + res.StatusCode);
 			}
@@ -87,7 +87,7 @@ namespace SnpDemo2 {
 			// Priority is set on the built request after NotifyRequest and before SendTo, so only
 			// this notification carries it.
 			reg.Priority = Priorities.HIGH;
-			res = reg.SendTo(h, port);
+			res = reg.SendTo(host, port);
 			if (!res.Success) {
             Console.WriteLine("Failed: " + res.StatusCode);
 			}
@@ -96,7 +96,7 @@ namespace SnpDemo2 {
 			Console.WriteLine("With callback...");
 			reg = Snp.NotifyRequest(APPID, APPPWD, "bar", "With callback", "Check out the website...", "", "", 0);
 			reg.Callback = "http://notifications.example";
-			res = reg.SendTo(h, port);
+			res = reg.SendTo(host, port);
 			if (!res.Success) {
             Console.WriteLine("Failed: " + res.StatusCode);
 			}
@@ -105,7 +105,7 @@ namespace SnpDemo2 {
 			Console.WriteLine("Sticky...");
 			reg = Snp.NotifyRequest(APPID, APPPWD, "bar", "Sticky", "Click to dismiss", "", "", 0);
 			reg.Sticky = true;
-			res = reg.SendTo(h, port);
+			res = reg.SendTo(host, port);
 			if (!res.Success) {
             Console.WriteLine("Failed: " + res.StatusCode);
 			}
