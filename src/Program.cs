@@ -50,10 +50,10 @@ namespace SnpDemo2 {
 			// Registration must succeed before any notification is sent, since each notification
 			// names "foo" or "bar", which are only declared in this request; on failure Main
 			// returns without notifying.
-			SnpRequest reg = Snp.RegisterRequest(APPID, APPPWD, APPNAME, "", event_types);
+			SnpRequest req = Snp.RegisterRequest(APPID, APPPWD, APPNAME, "", event_types);
 
 			// send this request to the chosen host and port
-			SnpResponse res = reg.SendTo(host, port);
+			SnpResponse res = req.SendTo(host, port);
 			if (!res.Success) {
             Console.WriteLine("Failed: " + res.StatusCode);
 				return;
@@ -62,10 +62,10 @@ namespace SnpDemo2 {
 			// notification requests are simple to construct, again using a provided
 			// command builder method
 			Console.WriteLine("Notifying using 'foo' event...");
-			reg = Snp.NotifyRequest(APPID, APPPWD, "foo", "Foo event", "This is the 'foo' event", "!system-info", "", 0);
+			req = Snp.NotifyRequest(APPID, APPPWD, "foo", "Foo event", "This is the 'foo' event", "!system-info", "", 0);
 
 			// send and receive a response
-			res = reg.SendTo(host, port);
+			res = req.SendTo(host, port);
 			// Notification failures are reported but not fatal, so every later sample is still
 			// attempted.
 			if (!res.Success) {
@@ -75,37 +75,37 @@ namespace SnpDemo2 {
 			// send another notification, this time a warning level alert using the
 			// 'bar' event
 			Console.WriteLine("Notifying using 'bar' event...");
-			reg = Snp.NotifyRequest(APPID, APPPWD, "bar", "Bar event", "This is the 'bar' event", "!system-warning", "", 0);
-			res = reg.SendTo(host, port);
+			req = Snp.NotifyRequest(APPID, APPPWD, "bar", "Bar event", "This is the 'bar' event", "!system-warning", "", 0);
+			res = req.SendTo(host, port);
 			if (!res.Success) {
             Console.WriteLine("Failed: " + res.StatusCode);
 			}
 
 			// how about a high priority notification?
 			Console.WriteLine("High priority...");
-			reg = Snp.NotifyRequest(APPID, APPPWD, "bar", "High priority", "Important stuff...", "!system-critical", "", 0);
+			req = Snp.NotifyRequest(APPID, APPPWD, "bar", "High priority", "Important stuff...", "!system-critical", "", 0);
 			// Priority is set on the built request after NotifyRequest and before SendTo, so only
 			// this notification carries it.
-			reg.Priority = Priorities.HIGH;
-			res = reg.SendTo(host, port);
+			req.Priority = Priorities.HIGH;
+			res = req.SendTo(host, port);
 			if (!res.Success) {
             Console.WriteLine("Failed: " + res.StatusCode);
 			}
 
 			// add a callback
 			Console.WriteLine("With callback...");
-			reg = Snp.NotifyRequest(APPID, APPPWD, "bar", "With callback", "Check out the website...", "", "", 0);
-			reg.Callback = "http://notifications.example";
-			res = reg.SendTo(host, port);
+			req = Snp.NotifyRequest(APPID, APPPWD, "bar", "With callback", "Check out the website...", "", "", 0);
+			req.Callback = "http://notifications.example";
+			res = req.SendTo(host, port);
 			if (!res.Success) {
             Console.WriteLine("Failed: " + res.StatusCode);
 			}
 
 			// how about a sticky notification
 			Console.WriteLine("Sticky...");
-			reg = Snp.NotifyRequest(APPID, APPPWD, "bar", "Sticky", "Click to dismiss", "", "", 0);
-			reg.Sticky = true;
-			res = reg.SendTo(host, port);
+			req = Snp.NotifyRequest(APPID, APPPWD, "bar", "Sticky", "Click to dismiss", "", "", 0);
+			req.Sticky = true;
+			res = req.SendTo(host, port);
 			if (!res.Success) {
             Console.WriteLine("Failed: " + res.StatusCode);
 			}
